@@ -138,16 +138,12 @@ namespace Crestron.Logos.SplusObjects
         public SplusStructAttribute(int index, bool a, bool b) { }
     }
 
+    // Nothing here reads the structure's attributes, so populating them has no effect.
     public class SplusStructureBase
     {
-        readonly List<object> customAttributes = new List<object>();
-
         public SplusStructureBase(SplusObject caller) { }
 
-        public void PopulateCustomAttributeList(bool inherit)
-        {
-            customAttributes.AddRange(GetType().GetCustomAttributes(inherit));
-        }
+        public void PopulateCustomAttributeList(bool inherit) { }
     }
 
     public class SocketInfo
