@@ -19,7 +19,7 @@ namespace Stubs
                 frame.CopyTo(9, payload, 0, Math.Min(payload.Length, frame.Length - 9));
                 return "2";
             }
-            if (frame[0] == '\u0011') return new string(payload) + "\0";
+            if (frame[0] == '\u0011') return "\u0011" + new string(payload);
             return null;
         }
     }

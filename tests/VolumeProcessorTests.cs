@@ -30,11 +30,11 @@ public class VolumeProcessorTests
     [Fact]
     public void GetVolumesSetsEachOutputFromItsOwnSlot()
     {
-        string reply = Payload(0, 0, 3, 1, 16384, 0, 32767, 23142, 1000, 3277, 10362, 32767) + "\0";
+        string reply = "\u0011" + Payload(0, 0, 3, 1, 16384, 0, 32767, 23142, 1000, 3277, 10362, 16422);
         Start(frame => frame[0] == '\u0011' ? reply : null);
         host.Apply("GETVOLUMES");
         Assert.Equal(new[] { "\u0011\0\0\0\0\0\0\0\0" }, frames);
-        Assert.Equal(new short[] { -60, -900, 180, 30, -305, -200, -100, 0 }, Enumerable.Range(0, 8).Select(i => Out((uint)i)));
+        Assert.Equal(new short[] { -60, -900, 180, 30, -305, -200, -100, -60 }, Enumerable.Range(0, 8).Select(i => Out((uint)i)));
     }
 
     [Fact]
@@ -57,7 +57,7 @@ public class VolumeProcessorTests
     }
 
     [Fact]
-    public void AChangeWhileASetCycleRunsIsDropped()
+    public void AChangeOrPushWhileASetCycleRunsIsDropped()
     {
         bool changed = false;
         Start(frame =>
@@ -66,11 +66,13 @@ public class VolumeProcessorTests
             {
                 changed = true;
                 host.Apply("VOLUME3IN -60");
+                host.Apply("GETVOLUMES");
             }
             return fader.Answer(frame);
         });
         host.Run(new StringReader("GETVOLUMES\nVOLUME2IN -100"), TextWriter.Null);
         Assert.Single(frames, frame => frame[0] == '\u0012');
+        Assert.Equal(2, frames.Count(frame => frame[0] == '\u0011'));
         Assert.Equal(0, Out(2));
     }
 

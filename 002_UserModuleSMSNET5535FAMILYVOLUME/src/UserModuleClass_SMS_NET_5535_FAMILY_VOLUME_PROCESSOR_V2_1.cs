@@ -104,34 +104,34 @@ namespace UserModule_SMS_NET_5535_FAMILY_VOLUME_PROCESSOR_V2_1
 
             if (Functions.Length(STEMP) == 25)
             {
-                // The reply is read from byte 1 onward, so byte 0 of the 25 is skipped. Bytes 1-8
-                // hold the four shift pairs (low byte first), bytes 9-16 the four main levels and
-                // bytes 17-24 the four aux levels, each stored low byte first.
-                VOL1SHIFTLOW = Byte(STEMP, 1);
-                VOL1SHIFTHI  = Byte(STEMP, 2);
-                VOL2SHIFTLOW = Byte(STEMP, 3);
-                VOL2SHIFTHI  = Byte(STEMP, 4);
-                VOL3SHIFTLOW = Byte(STEMP, 5);
-                VOL3SHIFTHI  = Byte(STEMP, 6);
-                VOL4SHIFTLOW = Byte(STEMP, 7);
-                VOL4SHIFTHI  = Byte(STEMP, 8);
+                // Byte() counts from 1, and byte 1 of the 25 is a header, so it is skipped. Bytes 2-9
+                // hold the four shift pairs (low byte first), bytes 10-17 the four main levels and
+                // bytes 18-25 the four aux levels, each stored low byte first.
+                VOL1SHIFTLOW = Byte(STEMP, 2);
+                VOL1SHIFTHI  = Byte(STEMP, 3);
+                VOL2SHIFTLOW = Byte(STEMP, 4);
+                VOL2SHIFTHI  = Byte(STEMP, 5);
+                VOL3SHIFTLOW = Byte(STEMP, 6);
+                VOL3SHIFTHI  = Byte(STEMP, 7);
+                VOL4SHIFTLOW = Byte(STEMP, 8);
+                VOL4SHIFTHI  = Byte(STEMP, 9);
 
-                VOL1LOW = Byte(STEMP, 9);
-                VOL1HI = Byte(STEMP, 10);
-                VOL2LOW = Byte(STEMP, 11);
-                VOL2HI = Byte(STEMP, 12);
-                VOL3LOW = Byte(STEMP, 13);
-                VOL3HI = Byte(STEMP, 14);
-                VOL4LOW = Byte(STEMP, 15);
-                VOL4HI = Byte(STEMP, 16);
-                VOLAUX1_1LOW = Byte(STEMP, 17);
-                VOLAUX1_1HI =  Byte(STEMP, 18);
-                VOLAUX1_2LOW = Byte(STEMP, 19);
-                VOLAUX1_2HI =  Byte(STEMP, 20);
-                VOLAUX1_3LOW = Byte(STEMP, 21);
-                VOLAUX1_3HI =  Byte(STEMP, 22);
-                VOLAUX1_4LOW = Byte(STEMP, 23);
-                VOLAUX1_4HI =  Byte(STEMP, 24);
+                VOL1LOW = Byte(STEMP, 10);
+                VOL1HI = Byte(STEMP, 11);
+                VOL2LOW = Byte(STEMP, 12);
+                VOL2HI = Byte(STEMP, 13);
+                VOL3LOW = Byte(STEMP, 14);
+                VOL3HI = Byte(STEMP, 15);
+                VOL4LOW = Byte(STEMP, 16);
+                VOL4HI = Byte(STEMP, 17);
+                VOLAUX1_1LOW = Byte(STEMP, 18);
+                VOLAUX1_1HI =  Byte(STEMP, 19);
+                VOLAUX1_2LOW = Byte(STEMP, 20);
+                VOLAUX1_2HI =  Byte(STEMP, 21);
+                VOLAUX1_3LOW = Byte(STEMP, 22);
+                VOLAUX1_3HI =  Byte(STEMP, 23);
+                VOLAUX1_4LOW = Byte(STEMP, 24);
+                VOLAUX1_4HI =  Byte(STEMP, 25);
 
                 VOL1    = CONVERTTOU16(context, VOL1HI, VOL1LOW);
                 VOL2    = CONVERTTOU16(context, VOL2HI, VOL2LOW);
@@ -247,13 +247,18 @@ namespace UserModule_SMS_NET_5535_FAMILY_VOLUME_PROCESSOR_V2_1
         //if getvolumes is pushed by the master, go ahead and update the local values
         object GETVOLUMES_OnPush_0(object eventInfo)
         {
-            // Unlike the change handlers, this one does not check SEMAPHORE. A push can therefore
-            // read back levels while a set message is still waiting for its acknowledgement.
+            // Like the change handlers, this one checks SEMAPHORE. A push that arrives while a set
+            // cycle runs is dropped, as that cycle reads the levels back itself.
             SignalEventArgs eventArgs = (SignalEventArgs)eventInfo;
             try
             {
                 SplusExecutionContext context = SplusThreadStartCode(eventArgs);
-                UPDATEGETVOLUMES(context);
+                if (SEMAPHORE == 1)//don't allow re entry into this , possible loopy loop
+                {
+                    SEMAPHORE = 0;
+                    UPDATEGETVOLUMES(context);
+                    SEMAPHORE = 1;
+                }
             }
             catch (Exception e)
             {
