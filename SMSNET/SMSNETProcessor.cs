@@ -11,12 +11,12 @@ namespace SMSNET
 
 		public short GetdB(ushort volume, ushort shift)
 		{
-			Double liniear;
+			Double linear;
 			Double dB;
 			short sdB;
 
-			liniear = (double)volume;
-			dB = 20 * Math.Log10((liniear / 32767 ) * Math.Pow(2, shift));
+			linear = volume;
+			dB = 20 * Math.Log10((linear / 32767 ) * Math.Pow(2, shift));
 			// A volume of zero gives negative infinity here and returns -900.
 			if (dB < -90) return -900;
 			if (dB > 20) return 200;
@@ -28,13 +28,11 @@ namespace SMSNET
 		}
 		public String SetdB(short dB)
 		{
-			String empResult = "";
+			String result = "";
 			ushort shift = 0;
 
-			Double darkDB = (double) dB;
-			Double mathTemp = darkDB / 10 / 20;
-			Double ohmy = Math.Pow(10, mathTemp) * 32767;
-			UInt32 yippee = Convert.ToUInt32(ohmy);
+			Double exponent = (double) dB / 10 / 20;
+			UInt32 level = Convert.ToUInt32(Math.Pow(10, exponent) * 32767);
 			if ((dB >= -900) && (dB <= 0)) shift = 0;
 			if ((dB > 0) && (dB <= 55)) shift = 1;
 			if ((dB > 55) && (dB <= 90)) shift = 2;
@@ -42,13 +40,13 @@ namespace SMSNET
 			if ((dB > 150) && (dB <= 200)) shift = 4;
 			// The shift keeps the level within 16 bits: 200 gives 327670, which shifted right by 4
 			// is 20479.
-			UInt32 GetdBResultU32 = Convert.ToUInt32(yippee >> shift);
-			byte[] GetdBResultU16 = BitConverter.GetBytes(Convert.ToUInt16(GetdBResultU32));
-			foreach (Byte c in GetdBResultU16)
+			UInt32 shiftedLevel = level >> shift;
+			byte[] levelBytes = BitConverter.GetBytes(Convert.ToUInt16(shiftedLevel));
+			foreach (Byte c in levelBytes)
 			{
-				empResult += Convert.ToChar(c);
+				result += Convert.ToChar(c);
 			}
-			return empResult;
+			return result;
 		}
 	}
 }
