@@ -28,33 +28,32 @@ namespace UserModule_HEX_TO_STRING
                 // ushort keeps IDX within range, because the loop end is at most 255.
                 ushort IDX = 0;
                 ushort HEX = 0;
-                CrestronString STRING;
+                CrestronString HEXSTRING;
                 // Holds up to 510 characters, exactly two per byte of the 255-character input, so
                 // a full-length input still fits.
-                STRING  = new CrestronString( CrestronStringEncoding.eEncodingANSI, 510, this );
+                HEXSTRING  = new CrestronString( CrestronStringEncoding.eEncodingANSI, 510, this );
                 
                 __context__.SourceCodeLine = 13;
-                ushort __FN_FOREND_VAL__1 = (ushort)(Functions.Length( RX__DOLLAR__ )); 
-                int __FN_FORSTEP_VAL__1 = (int)1; 
+                ushort INPUTLENGTH = (ushort)(Functions.Length( RX__DOLLAR__ )); 
                 // Byte() indexes from 1, so IDX runs 1..Length inclusive; an empty input skips the
                 // loop and sends an empty string.
-                for ( IDX  = (ushort)( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (IDX  >= 1) && (IDX  <= __FN_FOREND_VAL__1) ) : ( (IDX  <= 1) && (IDX  >= __FN_FOREND_VAL__1) ) ; IDX  += (ushort)__FN_FORSTEP_VAL__1) 
+                for ( IDX  = 1 ; IDX  <= INPUTLENGTH ; IDX++ ) 
                     { 
                     __context__.SourceCodeLine = 15;
                     // Each position yields one byte value in 0..255, so HEX never needs more than
                     // two hex digits.
-                    HEX = (ushort) (Byte( RX__DOLLAR__ , (int)( IDX ) )) ; 
+                    HEX = Byte( RX__DOLLAR__ , IDX ) ; 
                     __context__.SourceCodeLine = 16;
                     // Appends the byte as two uppercase digits with a leading zero, so 0x0A
                     // becomes "0A" and the input bytes 1, 255 give "01FF". Output is always twice
                     // the input length.
-                    MakeString ( STRING , "{0}{1:X2}", STRING , HEX ) ; 
+                    MakeString ( HEXSTRING , "{0}{1:X2}", HEXSTRING , HEX ) ; 
                     } 
                 
                 __context__.SourceCodeLine = 18;
                 // The output is written once after the loop, so listeners see only the complete
                 // hex string, never partial results.
-                MakeString ( TX__DOLLAR__ , "{0}", STRING ) ; 
+                MakeString ( TX__DOLLAR__ , "{0}", HEXSTRING ) ; 
                 
                 
             }
