@@ -148,10 +148,10 @@ namespace UserModule_SMS_NET_5535_FAMILY_VOLUME_PROCESSOR_V2_1
                 DBVOL2  = MYSMSNETPROCESSOR.GetdB(VOL2, VOL2SHIFTLOW);
                 DBVOL3  = MYSMSNETPROCESSOR.GetdB(VOL3, VOL3SHIFTLOW);
                 DBVOL4  = MYSMSNETPROCESSOR.GetdB(VOL4, VOL4SHIFTLOW);
-                DBVOLAUX1_1 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_1, (ushort)0);
-                DBVOLAUX1_2 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_2, (ushort)0);
-                DBVOLAUX1_3 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_3, (ushort)0);
-                DBVOLAUX1_4 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_4, (ushort)0);
+                DBVOLAUX1_1 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_1, 0);
+                DBVOLAUX1_2 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_2, 0);
+                DBVOLAUX1_3 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_3, 0);
+                DBVOLAUX1_4 = MYSMSNETPROCESSOR.GetdB(VOLAUX1_4, 0);
 
                 // A negative dB value is cast to ushort, so it wraps. For example, -10 goes out as
                 // 65526. The panel side has to read these outputs as signed.
